@@ -1,0 +1,5 @@
+using UnityEngine;
+/// <summary>
+/// Handler signature that receives the LanguageManager whose language changed.
+/// </summary>
+public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguage);
