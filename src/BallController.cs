@@ -60,6 +60,19 @@ public class BallController : Photon.MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// An empty name is no owner. The history moves first, so that getGoalOwner credits the last
+	/// player who had the ball.
+	/// </summary>
+	[RPC]
+	void setPlayerOwner(string ownerName)
+	{
+		GameObject newOwner = (ownerName == string.Empty) ? null : GameObject.Find(ownerName);
+		savePreviousOwners();
+		onBallSteal(newOwner);
+		playerOwnerSet(newOwner);
+	}
+
 	public void playerOwnerSet(GameObject newOwner)
 	{
 		playerOwner = newOwner;

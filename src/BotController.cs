@@ -51,7 +51,7 @@ public class BotController : MonoBehaviour {
 	{
 		GameObject shootPosition = null;
 		List<GameObject> positions;
-		if (controller.team.team == Team.LOCAL_TEAM) {
+		if (controller.team.team == Team.TEAM_LOCAL) {
 			positions = LocalShootPositions;
 		} else {
 			positions = VisitingShootPositions;

@@ -11,7 +11,7 @@ public class ConnectionController : MonoBehaviour {
 	void Start () {
 		// Both checks run on every start; a type that matches neither leaves the match uncreated
 		// until something else calls createMatch.
-		if (connectionType == ConnectionType.CONNECTION_TYPE_PARSE)	{ connectWithPlayerPref();	}
+		if (connectionType == ConnectionType.CONNECTION_TYPE_PLAYERPREF)	{ connectWithPlayerPref();	}
 		if (connectionType == ConnectionType.CONNECTION_TYPE_MATCHCREATOR) { connectWithMatchCreator(); }
 	}
 	

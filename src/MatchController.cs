@@ -93,6 +93,7 @@ public class MatchController : Photon.MonoBehaviour {
     {
         this.matchProperties = match;
         this.playerProperties = playerProperties;
+        this.GetComponent<PreferencesController>().registerPreferences(playerProperties);
          
         /************************* LANGUAGE *************************************/
         LanguageManager.Instance.SetDefaultLanguage("en");
@@ -383,6 +384,23 @@ public class MatchController : Photon.MonoBehaviour {
     public void setMatchStatus(MatchStatus newStatus){
         // The status is sent as its enum name to every client, the sender included.
         photonView.RPC("setNewMatchStatusOverNetwork", PhotonTargets.All, newStatus.ToString());
+    }
+
+    [RPC]
+    void setNewMatchStatusOverNetwork(string newStatus)
+    {
+        status = (MatchStatus)Enum.Parse(typeof(MatchStatus), newStatus);
+    }
+
+    /// <summary>
+    /// Takes both scores as sent, and counts the goal on the scorer's record when one is named.
+    /// </summary>
+    [RPC]
+    void registerGoalOverNetwork(int localScore, int visitingScore, string playerName, bool ownGoal)
+    {
+        localTeam.score = localScore;
+        visitingTeam.score = visitingScore;
+        if (playerName != string.Empty) addGoalToPlayerRecords(playerName, ownGoal);
     }
 
 

@@ -452,6 +452,51 @@ public class PlayerController : Photon.MonoBehaviour {
 	}
 	
 
+	/// <summary>
+	/// Reads MatchController.getPlayerData's array on every copy of a player, before its Start.
+	/// </summary>
+	void OnPhotonInstantiate(PhotonMessageInfo info) {
+		object[] data = photonView.instantiationData;
+		type = (PlayerType)System.Enum.Parse(typeof(PlayerType), (string)data[1]);
+		playerName = (string)data[2];
+		// Ball ownership and passes travel by object name, so it must be the same on every client
+		// and unique.
+		name = playerName + "_" + photonView.viewID;
+		MatchController.getTeam((string)data[0]).registerPlayer(gameObject);
+		initialPosition = team.obtainInitialPosition();
+		MatchController.instance.registerPlayerOnRecords((string)data[3], playerName, (string)data[0]);
+		if (photonView.isMine && type == PlayerType.TYPE_CONTROLLED) {
+			MatchController.instance.myPlayer = gameObject;
+		}
+	}
+
+	[RPC]
+	void setNewPlayerStatusOverNetwork(string newStatus) {
+		status = (PlayerStatus)System.Enum.Parse(typeof(PlayerStatus), newStatus);
+	}
+
+	[RPC]
+	void setPlayerDribbling(bool value) {
+		dribbling = value;
+	}
+
+	[RPC]
+	void doShootAction(float power) {
+		shootPower = power;
+		playerAction = PlayerAction.PLAYER_SHOOTING;
+	}
+
+	/// <summary>
+	/// Update plays no pass animation of its own, so it starts here; passMomentum waits for it.
+	/// </summary>
+	[RPC]
+	void doPassAction(string candidateName, Quaternion arrowRotation) {
+		passCandidatePlayer = GameObject.Find(candidateName);
+		playerPassArrow.rotation = arrowRotation;
+		playerAction = PlayerAction.PLAYER_PASSING;
+		playerAnimation.CrossFade(ANIMATION_PASS);
+	}
+
 	public void setDribbling(bool value) {
 		if (dribbling != value) {
 			photonView.RPC("setPlayerDribbling", PhotonTargets.All, value);

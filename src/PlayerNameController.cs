@@ -23,7 +23,7 @@ public class PlayerNameController : MonoBehaviour {
 		
 		if(MatchController.instance.status == MatchStatus.MATCH_PLAYING)
 		{
-           if(GameController.instance.status == GameStatus.GAME_PLAYING){
+           if(GameController.instance.status == GameStatus.GAME_ACTIVE){
 
                if (GetComponent<PlayerController>().type == PlayerType.TYPE_REMOTE_CONTROLLED)
                {
