@@ -210,6 +210,8 @@ public class Scene
 		hint = Child(root, "PatternHint");
 		TweenAlpha tween = hint.AddComponent<TweenAlpha>();
 		tween.style = UITweener.Style.PingPong;
+		tween.from = 1;
+		tween.to = 0;
 		return root;
 	}
 
