@@ -80,6 +80,7 @@ public class Commands
 		foreach (GameObject panel in Engine.objects.Where(o => o.activeInHierarchy && o.transform.parent != null && o.transform.parent.gameObject.name == "UI Root"))
 		{
 			output.WriteLine("panel " + panel.name);
+			foreach (UIPopupList list in panel.GetComponentsInChildren<UIPopupList>()) output.WriteLine("  " + list.name + ": " + list.value + " of " + string.Join(", ", list.items));
 			foreach (UILabel label in panel.GetComponentsInChildren<UILabel>()) output.WriteLine("  " + label.name + ": " + label.text);
 			TweenAlpha tween = panel.GetComponent<TweenAlpha>();
 			if (tween != null) output.WriteLine("  alpha " + tween.value.ToString("0.00"));

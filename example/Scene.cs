@@ -219,17 +219,18 @@ public class Scene
 	{
 		GameObject window = Child(ui, "MatchCreator", active: false);
 		creator = window.AddComponent<MatchCreatorController>();
-		creator.teamList = Popup(window, "TeamList", "onTeamSelectorEvent");
-		creator.fieldList = Popup(window, "FieldList", "onFieldSelectorEvent");
-		creator.weatherList = Popup(window, "WeatherList", "onWeatherSelectorEvent");
+		creator.teamList = Popup(window, "TeamList", "onTeamSelectorEvent", "Equipo1", "Equipo2");
+		creator.fieldList = Popup(window, "FieldList", "onFieldSelectorEvent", "Clasica", "Arena", "Pinball", "Hielo");
+		creator.weatherList = Popup(window, "WeatherList", "onWeatherSelectorEvent", "Sol", "LLuvia", "Nieve", "Tormenta");
 		creator.playerNameInput = Label(window, "PlayerName");
 		startButton = Child(window, "StartButton");
 		return window;
 	}
 
-	UIPopupList Popup(GameObject window, string name, string onChange)
+	UIPopupList Popup(GameObject window, string name, string onChange, params string[] items)
 	{
 		UIPopupList popup = Child(window, name).AddComponent<UIPopupList>();
+		popup.items.AddRange(items);
 		popup.onChange.Add(new EventDelegate(creator, onChange));
 		return popup;
 	}

@@ -1,6 +1,7 @@
 // Stand-in for NGUI (the interface plug-in): labels, popup lists, the alpha tween, event
 // delegates that call a script's method by name, and the on-screen debug log.
 using System.Collections.Generic;
+using AnimationOrTween;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -11,6 +12,7 @@ public class UILabel : MonoBehaviour
 /// <summary>Setting the value runs the onChange delegates, as a choice in the list does.</summary>
 public class UIPopupList : MonoBehaviour
 {
+	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	string current = "";
 
@@ -28,19 +30,19 @@ public class UITweener : MonoBehaviour
 	public Style style;
 	public float duration = 1;
 	public float factor;
-	float direction = 1;
+	Direction direction = Direction.Forward;
 
-	public void ResetToBeginning() { factor = direction < 0 ? 1 : 0; }
-	public void PlayForward() { direction = 1; enabled = true; }
-	public void PlayReverse() { direction = -1; enabled = true; }
+	public void ResetToBeginning() { factor = direction == Direction.Reverse ? 1 : 0; }
+	public void PlayForward() { direction = Direction.Forward; enabled = true; }
+	public void PlayReverse() { direction = Direction.Reverse; enabled = true; }
 
 	void Update()
 	{
-		factor += direction * Time.deltaTime / duration;
+		factor += (int)direction * Time.deltaTime / duration;
 		if (factor >= 0 && factor <= 1) return;
 		if (style == Style.Once) { factor = Mathf.Clamp(factor, 0, 1); enabled = false; }
 		else if (style == Style.Loop) factor -= Mathf.Floor(factor);
-		else { factor = factor > 1 ? 2 - factor : -factor; direction = -direction; }
+		else { factor = factor > 1 ? 2 - factor : -factor; direction = (Direction)(-(int)direction); }
 	}
 }
 

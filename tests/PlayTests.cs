@@ -29,8 +29,10 @@ public class PlayTests
 	public void JoystickCountsOnlyWithoutKeysAndPassGoesToTheTeammateFaced()
 	{
 		Play play = new Play().Do("frames 1", "join Bea TEAM_LOCAL").Kickoff();
-		play.Do("stick 0 50", "frames 1");
+		Vector3 start = play.me.transform.position;
+		play.Do("stick 0 50", "frames 5");
 		Assert.Equal(0.5f, play.scene.game.yInput);
+		Assert.True(play.me.transform.position.z > start.z + 5);
 		play.Do("axis Vertical -1", "frames 1");
 		Assert.Equal(-1, play.scene.game.yInput);
 		play.Do("axis Vertical 0", "stick off", "frames 1");
