@@ -33,11 +33,7 @@ public class PhotonPlayer
 	public PhotonPlayer(string name) { this.name = name; }
 }
 
-public class PhotonMessageInfo
-{
-	public PhotonPlayer sender;
-	public PhotonView photonView;
-}
+public class PhotonMessageInfo { }
 
 public class PhotonView : MonoBehaviour
 {
@@ -139,7 +135,7 @@ public static class PhotonNetwork
 		view.owner = owner;
 		view.instantiationData = data;
 		foreach (MonoBehaviour script in obj.GetComponents<MonoBehaviour>())
-			Engine.Send(script, "OnPhotonInstantiate", new PhotonMessageInfo { sender = owner, photonView = view });
+			Engine.Send(script, "OnPhotonInstantiate", new PhotonMessageInfo());
 		return obj;
 	}
 }

@@ -8,9 +8,8 @@ public class CameraDevice
 	public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
 
 	public static readonly CameraDevice Instance = new CameraDevice();
-	public FocusMode focusMode;
 
-	public bool SetFocusMode(FocusMode mode) { focusMode = mode; return true; }
+	public bool SetFocusMode(FocusMode mode) { return true; }
 }
 
 public interface ITrackableEventHandler
