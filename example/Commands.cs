@@ -72,9 +72,10 @@ public class Commands
 		if (button == "start" && scene.startButton.activeInHierarchy) new EventDelegate(scene.creator, "onStartMatchButton").Execute();
 		if (button == "exit" && scene.exitButton.activeInHierarchy) new EventDelegate(scene.game, "requestExitGame").Execute();
 		if (button == "confirm" && scene.confirmButton.activeInHierarchy) new EventDelegate(scene.ui, "onExitConfirm").Execute();
+		if (button == "log" && scene.logButton.activeInHierarchy) new EventDelegate(scene.preferences, "updateLogWindow").Execute();
 	}
 
-	/// <summary>The panels that show, the text of their labels, the hint's alpha and the GUI labels.</summary>
+	/// <summary>The panels that show, the text of their labels, the hint's alpha, the GUI labels and the on-screen log.</summary>
 	void Screen()
 	{
 		foreach (GameObject panel in Engine.objects.Where(o => o.activeInHierarchy && o.transform.parent != null && o.transform.parent.gameObject.name == "UI Root"))
@@ -86,5 +87,6 @@ public class Commands
 			if (tween != null) output.WriteLine("  alpha " + tween.value.ToString("0.00"));
 		}
 		foreach (string label in GUI.labels) output.WriteLine("gui " + label);
+		foreach (string line in NGUIDebug.lines) output.WriteLine("log " + line);
 	}
 }

@@ -15,7 +15,7 @@ public class Options
 
 public class Scene
 {
-	public GameObject gameManager, field, bouncers, exitButton, confirmButton, startButton, hint;
+	public GameObject gameManager, field, bouncers, exitButton, confirmButton, startButton, logButton, hint;
 	public GameController game;
 	public MatchController match;
 	public AudioController audio;
@@ -97,13 +97,6 @@ public class Scene
 		target = imageTarget.AddComponent<TrackableBehaviour>();
 		target.TrackableName = "pitch";
 		imageTarget.AddComponent<TrackableEventHandler>().manager = manager;
-		if (options.noAR)
-		{
-			noARCamera noAR = Child(null, "noARCamera").AddComponent<noARCamera>();
-			noAR.pattern = imageTarget;
-			noAR.targetManager = targetManager;
-			noAR.uiControl = this.ui;
-		}
 
 		TeamManager local = CreateTeam(Team.TEAM_LOCAL, -1);
 		TeamManager visiting = CreateTeam(Team.TEAM_VISITING, 1);
@@ -114,6 +107,7 @@ public class Scene
 		gameManager.AddComponent<PhotonView>();
 		preferences = gameManager.AddComponent<PreferencesController>();
 		preferences.logWindow = Label(ui, "LogWindow");
+		logButton = Child(ui, "LogButton");
 		game = gameManager.AddComponent<GameController>();
 		game.offlineMode = options.offline;
 		game.joystickController = joystick;
@@ -146,6 +140,14 @@ public class Scene
 		connection.dummyMatch = options.dummy;
 		connection.offline = options.offline;
 		connection.matchCreatorWindow = CreateMatchCreator(ui);
+
+		if (options.noAR)
+		{
+			noARCamera noAR = Child(null, "noARCamera").AddComponent<noARCamera>();
+			noAR.pattern = imageTarget;
+			noAR.targetManager = targetManager;
+			noAR.uiControl = this.ui;
+		}
 
 		Resources.prefabs["Player"] = CreatePlayer;
 		Resources.prefabs["Ball"] = CreateBall;

@@ -126,6 +126,7 @@ public class SceneTests
 		Assert.True(noAR.scene.ui.hud.activeSelf);
 		Assert.False(noAR.Find("TargetManager") != null || noAR.Find("ImageTarget") != null);
 		Assert.True(noAR.scene.game.visibility);
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
@@ -178,10 +179,9 @@ public class SceneTests
 	[Fact]
 	public void LogGoesToTheScreenWhenAskedAndTheLogWindowShowsTheJson()
 	{
-		Play play = new Play(match: Play.With(Play.Match, "SCREEN_LOG", "true")).Do("frames 1");
-		Assert.Contains(NGUIDebug.lines, l => l.StartsWith("[JSON] MatchPropertiesDump"));
-		play.scene.preferences.updateLogWindow();
-		Assert.Equal("MATCH JSON \n" + Play.With(Play.Match, "SCREEN_LOG", "true") + " \n\n PLAYER JSON \n" + Play.Player, play.scene.preferences.logWindow.text);
+		Play play = new Play(match: Play.With(Play.Match, "SCREEN_LOG", "true")).Do("frames 1", "click log", "screen");
+		Assert.Contains("\nlog [JSON] MatchPropertiesDump", play.output.ToString());
+		Assert.Contains("  LogWindow: MATCH JSON \n" + Play.With(Play.Match, "SCREEN_LOG", "true") + " \n\n PLAYER JSON \n" + Play.Player, play.output.ToString());
 
 		PreferencesController.onScreenLog = false;
 		int lines = NGUIDebug.lines.Count;
