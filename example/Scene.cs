@@ -32,6 +32,7 @@ public class Scene
 	{
 		Engine.Unload();
 		Engine.errors.Clear();
+		NGUIDebug.lines.Clear();
 		Input.axes.Clear();
 		Time.time = 0;
 		UnityEngine.Random.generator = new System.Random(1);
