@@ -24,7 +24,7 @@ public class AudioController : MonoBehaviour {
 	void Update () {
 		// Fading moves 0.1 per second, so going from 0 to 1 takes about ten seconds.
 		if (userVolumeLevel != loopSource.volume) fadeVolume ();
-		if (userVolumeLevel != randomSource.volume) fadeVolume ();
+		else if (userVolumeLevel != randomSource.volume) fadeVolume ();
 	}
 
 	public void playRandomSound()

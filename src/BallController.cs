@@ -121,8 +121,8 @@ public class BallController : Photon.MonoBehaviour {
 			// example, power 10 facing (0,0,1) gives (0,5,10).
 			GetComponent<Rigidbody>().AddForce( playerOwner.transform.forward.x * power, 5f * 1f, playerOwner.transform.forward.z * power );
 			UnityEngine.Debug.Log ("[BALL] shoot power:" + power );
+			release ();
 		}
-		release ();
 	}
 
 	/// <summary>

@@ -63,8 +63,8 @@ public class BotController : MonoBehaviour {
 			// drawn again, and the loop only ends on a non-null one.
 			int index = Random.Range(0,5);
 			shootPosition = positions[index];
-			PreferencesController.log( "Bot Target Shoot Position: " + shootPosition.name );
 		}
+		PreferencesController.log( "Bot Target Shoot Position: " + shootPosition.name );
 
 		return shootPosition;
 	}

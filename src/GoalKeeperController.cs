@@ -42,10 +42,11 @@ public class GoalKeeperController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // The ball can be missing when the match starts, so it is looked up again until it is
-        // found.
+        // found, and the keeper waits until then.
         if (!ball) {
             ball = MatchController.instance.getBall();
         }
+        if (!ball) return;
 
         // State Machine
         if (goalKeeperAction == GoalKeeperAction.GOALKEEPER_DEFENDING)              { setDefendingAction();         }
@@ -69,6 +70,7 @@ public class GoalKeeperController : MonoBehaviour {
         if (!ball) {
             ball = MatchController.instance.getBall();
         }
+        if (!ball) return;
         
         // Ball distance control
         distanceFromBall                    = (ball.transform.position - initialPosition.transform.position).magnitude;

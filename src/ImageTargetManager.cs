@@ -37,7 +37,7 @@ public class ImageTargetManager : MonoBehaviour {
 		patternDetected = false;
 		PreferencesController.log("[AR] Pattern: " + patternName + " lost");
 
-		ARcamera.transform.rotation = new Quaternion(-90,180,180,0);
+		ARcamera.transform.rotation = Quaternion.Euler(-90,180,180);
 		patternSpriteShow (true);
 		uiControl.showHUD(false);
 		// Zero is a target volume, so AudioController fades down to it rather than muting at once.

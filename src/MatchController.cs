@@ -153,7 +153,7 @@ public class MatchController : Photon.MonoBehaviour {
         if (isMaxGoalsReached())
         {
             MatchState.setMatchFinished(FinishReason.END_OF_MATCH, localTeam.score, visitingTeam.score, playersRecords);
-            matchEndAction();
+            status = MatchStatus.MATCH_END;
         }
         else
         {

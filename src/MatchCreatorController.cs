@@ -145,7 +145,7 @@ public class MatchCreatorController : MonoBehaviour
 
 
         // AUDIO_FX is the string "false", the form Boolean.Parse reads in matchInitialization.
-        string playerSettings = "{\"" + MatchMetaData.PLAYER_NAME.ToString() + "\":\"" + playerName + "\",\"" + MatchMetaData.AUDIO_FX.ToString() + "\":\"false\",\"" + MatchMetaData.PLAYER_LANGUAGE.ToString() + "\":\"es\"}";
+        string playerSettings = "{\"" + MatchMetaData.PLAYER_NAME.ToString() + "\":\"" + playerName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\"" + MatchMetaData.AUDIO_FX.ToString() + "\":\"false\",\"" + MatchMetaData.PLAYER_LANGUAGE.ToString() + "\":\"es\"}";
         string fieldSettings = "{\"" + MatchMetaData.ADS.ToString() + "\":{\"A1\":\"test\",\"A14\":\"test\",\"A4\":\"test\",\"A10\":\"test\",\"A2\":\"test\"},\"" +
                                MatchMetaData.FIELD_TYPE.ToString()+ "\":\"" + this.fieldType +"\",\"" +
                                MatchMetaData.WEATHER_TYPE.ToString() + "\":\"" + this.weatherType + "\"}";

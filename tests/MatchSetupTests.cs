@@ -15,6 +15,7 @@ public class MatchSetupTests
 		Assert.Equal("Ana", play.controller.playerName);
 		Assert.Same(play.match.visitingTeam, play.controller.team);
 		Assert.False(play.scene.creator.gameObject.activeSelf);
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]

@@ -23,6 +23,11 @@ public class PlayTests
 		Assert.Null(play.ballController.playerOwner);
 		Assert.False(play.controller.dribbling);
 		Assert.True(play.ball.rigidbody.velocity.x > 500);
+
+		// With no owner a shot pushes nothing.
+		Vector3 velocity = play.ball.rigidbody.velocity;
+		play.ballController.shoot(30000);
+		Assert.Equal(velocity, play.ball.rigidbody.velocity);
 	}
 
 	[Fact]
@@ -178,10 +183,15 @@ public class PlayTests
 		play.Do("frames 5");
 		Assert.True((play.ball.transform.position - bot.transform.position).magnitude < distance - 20);
 
+		// A missing shoot position is drawn again.
+		bot.GetComponent<BotController>().VisitingShootPositions[0] = null;
+		bot.GetComponent<BotController>().VisitingShootPositions[1] = null;
+		UnityEngine.Random.generator = new System.Random(1);
 		play.GiveBall(bot);
 		play.Do("frames 2");
 		Assert.Equal(BotMode.OFFENSIVE.ToString(), ai.WorkingMemory.GetItem<string>("BotMode"));
-		Assert.Contains(bot.GetComponent<BotController>().target, bot.GetComponent<BotController>().VisitingShootPositions);
+		Assert.Contains(bot.GetComponent<BotController>().target, bot.GetComponent<BotController>().VisitingShootPositions.Skip(2));
+		Assert.Empty(Engine.errors);
 
 		play.GiveBall(null);
 		play.BallInGoal(Team.TEAM_LOCAL);
