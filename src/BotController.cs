@@ -15,13 +15,12 @@ public class BotController : MonoBehaviour {
 		controller = GetComponent<PlayerController>();
 		// Turns on the RAIN rig. Physics is set for bots: mass 75, no gravity, and the
 		// ConfigurableJoint removed at the end of the frame.
-		AIRig body = AIRig.FindRig (this.gameObject);
-		body.enabled = true;
+		AIRig rig = AIRig.FindRig (this.gameObject);
+		rig.enabled = true;
 		Rigidbody r = GetComponent<Rigidbody> ();
 		r.mass = 75f;
 		r.useGravity = false;
-		ConfigurableJoint j = GetComponent<ConfigurableJoint> ();
-		Destroy (j);
+		Destroy (GetComponent<ConfigurableJoint> ());
 	}
 	
 	// Update is called once per frame

@@ -108,20 +108,20 @@ public class ConnectionController : MonoBehaviour {
 		// Empty field JSON means the surface and weather are never set, so the FieldManager
 		// defaults stay in place.
 		if (jsonFieldProperties.Length > 0) {
-			LitJson.JsonData adsData	= LitJson.JsonMapper.ToObject(jsonFieldProperties);
+			LitJson.JsonData fieldData	= LitJson.JsonMapper.ToObject(jsonFieldProperties);
 			
 			// Field Sponsors
 			try																	{
 				// Any missing key here ends the block early, which is why type and weather are
 				// read again on their own below.
-				fieldProperties.ADS				= LitJson.JsonMapper.ToObject<FieldAds>(adsData["ADS"].ToJson());
-				Debug.Log("[JSON] " + MatchMetaData.ADS						+ " = " + adsData["ADS"].ToString());
-				fieldProperties.FIELD_TYPE		= adsData["FIELD_TYPE"].ToString();
-				fieldProperties.WEATHER_TYPE	= adsData["WEATHER_TYPE"].ToString();
+				fieldProperties.ADS				= LitJson.JsonMapper.ToObject<FieldAds>(fieldData["ADS"].ToJson());
+				Debug.Log("[JSON] " + MatchMetaData.ADS						+ " = " + fieldData["ADS"].ToString());
+				fieldProperties.FIELD_TYPE		= fieldData["FIELD_TYPE"].ToString();
+				fieldProperties.WEATHER_TYPE	= fieldData["WEATHER_TYPE"].ToString();
 			} catch (System.Exception)											{	PreferencesController.log("Error loading ADS");	}
 
 			// Field Type							
-			try																	{	fieldProperties.FIELD_TYPE		= adsData["FIELD_TYPE"].ToString(); }
+			try																	{	fieldProperties.FIELD_TYPE		= fieldData["FIELD_TYPE"].ToString(); }
 			catch (System.Exception)											{	
 				// A missing field type falls back to the classic pitch instead of failing the
 				// match.
@@ -131,7 +131,7 @@ public class ConnectionController : MonoBehaviour {
 
 			// Weather Type
 			try																	{																												
-				fieldProperties.WEATHER_TYPE									= adsData["WEATHER_TYPE"].ToString();
+				fieldProperties.WEATHER_TYPE									= fieldData["WEATHER_TYPE"].ToString();
 			} catch (System.Exception)											{
 				fieldProperties.WEATHER_TYPE									= WeatherType.WEATHER_SUNNY.ToString();
 				PreferencesController.log("Error loading Weather");

@@ -42,8 +42,8 @@ public class GameController : MonoBehaviour {
 		xInput				= Input.GetAxis("Horizontal");
 		// The on-screen joystick is read only when the keyboard axes are both exactly zero.
 		if (xInput == 0 && yInput == 0) {
-			xInput				= joystickController.position.x * 1;
-			yInput				= joystickController.position.y * 1;
+			xInput				= joystickController.position.x;
+			yInput				= joystickController.position.y;
 		}
 		// The values mean 0 idle, 1 held and 2 released; nothing here resets them, so whatever
 		// reads them must set them back to 0.
@@ -66,7 +66,7 @@ public class GameController : MonoBehaviour {
 		PhotonNetwork.Disconnect();
 		// At the end of a normal match the result is not written here; any other reason stores the
 		// current scores and records.
-		if (!(reason == FinishReason.END_OF_MATCH || reason.Equals(FinishReason.END_OF_MATCH)))
+		if (reason != FinishReason.END_OF_MATCH)
 			MatchState.setMatchFinished(reason, MatchController.instance.localTeam.score, MatchController.instance.visitingTeam.score, MatchController.instance.playersRecords);
 		// The quit command is saved before the level loads, so it persists through the reload of
 		// scene 0.
@@ -83,9 +83,9 @@ public class GameController : MonoBehaviour {
 	/// The method is looked up by name through EventDelegate, so renaming the target method
 	/// silently breaks the call.
 	/// </summary>
-	public static void executeInSeconds(MonoBehaviour containerClasss, string functionName, float seconds)	{
-		EventDelegate delegato			= new EventDelegate(containerClasss, functionName);
-		containerClasss.StartCoroutine(wait(delegato, seconds));
+	public static void executeInSeconds(MonoBehaviour containerClass, string functionName, float seconds)	{
+		EventDelegate eventDelegate			= new EventDelegate(containerClass, functionName);
+		containerClass.StartCoroutine(wait(eventDelegate, seconds));
 	}
 	
 	private static IEnumerator wait(EventDelegate eventDelegate, float seconds)	{

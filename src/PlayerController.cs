@@ -159,7 +159,7 @@ public class PlayerController : Photon.MonoBehaviour {
 			if (status == PlayerStatus.STATUS_GOING_TO_INITIAL_POSITION) {
 				playerAction = PlayerAction.PLAYER_RUNNING;
 				float distance = (initialPosition.position - transform.position).magnitude;
-				transform.LookAt(new Vector3(initialPosition.position.x, initialPosition.position.y, initialPosition.position.z));
+				transform.LookAt(initialPosition.position);
 				
 				characterController.Move(transform.forward * PLAYER_RUNNING_SPEED * Time.deltaTime);
 
@@ -333,15 +333,15 @@ public class PlayerController : Photon.MonoBehaviour {
         
 		
 		//Move in players direction
-		Vector3 directionY = gameController.gameObject.transform.right; 
-		Vector3 directionX = gameController.gameObject.transform.forward;
+		Vector3 directionX = gameController.gameObject.transform.right; 
+		Vector3 directionY = gameController.gameObject.transform.forward;
 		
-		directionY *= horizontalInput;
-		directionX *= verticalInput; 
+		directionX *= horizontalInput;
+		directionY *= verticalInput; 
 		
 		// The target point uses the GameController's axes and the player's own height, so the
 		// player only turns horizontally.
-		Vector3 direction =  transform.position + directionY + directionX; 
+		Vector3 direction =  transform.position + directionX + directionY; 
 		
 		direction.y = transform.position.y;
 		transform.LookAt(direction);
@@ -423,7 +423,7 @@ public class PlayerController : Photon.MonoBehaviour {
 	/// if no one else is listed.
 	/// </summary>
 	private GameObject getPassCandidate() {
-		GameObject localPlayer = null;
+		GameObject candidate = null;
 		float minAngle = 360;
 		foreach(GameObject player in team.players) { //always for the local player team
 			if (player.name != gameObject.name) {
@@ -431,13 +431,13 @@ public class PlayerController : Photon.MonoBehaviour {
 				float angle = Quaternion.Angle(transform.rotation, playerPassArrow.transform.rotation);
 				if(angle < minAngle) {
 					minAngle = angle;
-					localPlayer = player;
+					candidate = player;
 				}
 			}
 		}
-		if (localPlayer != null) {
-			playerPassArrow.transform.LookAt(localPlayer.transform.position); //Point
-			return localPlayer;
+		if (candidate != null) {
+			playerPassArrow.transform.LookAt(candidate.transform.position); //Point
+			return candidate;
 		}
 		return null;
 	} 
@@ -545,7 +545,7 @@ public class PlayerController : Photon.MonoBehaviour {
 		
 		if (distance > 10f) {
 			playerAction = PlayerAction.PLAYER_RUNNING;
-			transform.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z));
+			transform.LookAt(target.transform.position);
 			characterController.Move(transform.forward * PLAYER_RUNNING_SPEED  * Time.deltaTime);
 		} else {
 			playerAction = PlayerAction.PLAYER_IDLE;
