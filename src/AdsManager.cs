@@ -76,7 +76,7 @@ public class AdsManager : MonoBehaviour {
 
 	private Texture loadTextureFromDirectory(string textureFullPath ) 
 	{
-		Texture tex;
+		Texture2D tex;
 		if(File.Exists(textureFullPath))
 		{
 			PreferencesController.log ("[ADS] Texture loaded: " + textureFullPath);
@@ -84,7 +84,7 @@ public class AdsManager : MonoBehaviour {
 			// A 1x1 placeholder. LoadImage resizes it to the decoded image, and the texture is
 			// returned whatever LoadImage reports.
 			tex = new Texture2D(1, 1);
-			((Texture2D)tex).LoadImage (fileData); 
+			tex.LoadImage (fileData); 
 			return tex;
 
 		} else {

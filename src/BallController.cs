@@ -86,7 +86,7 @@ public class BallController : Photon.MonoBehaviour {
 		transform.position = playerOwner.transform.position + ( playerOwner.transform.forward / dribbleFactorFromPlayer ) + ( playerOwner.transform.up / dribbleFactorFromField );
 		// The spin angle in degrees equals the owner's speed each frame and is not scaled by
 		// deltaTime.
-		transform.Rotate (playerOwner.transform.right, playerOwner.GetComponent<PlayerController>().playerVelocity.magnitude * 1 );
+		transform.Rotate (playerOwner.transform.right, playerOwner.GetComponent<PlayerController>().playerVelocity.magnitude );
 		playerOwner.GetComponent<PlayerController>().setDribbling(true);
 	}
 
@@ -119,7 +119,7 @@ public class BallController : Photon.MonoBehaviour {
 		if (playerOwner != null) {
 			// Horizontal force follows the owner's facing times power, with a fixed upward 5. For
 			// example, power 10 facing (0,0,1) gives (0,5,10).
-			GetComponent<Rigidbody>().AddForce( playerOwner.transform.forward.x * power, 5f * 1f, playerOwner.transform.forward.z * power );
+			GetComponent<Rigidbody>().AddForce( playerOwner.transform.forward.x * power, 5f, playerOwner.transform.forward.z * power );
 			UnityEngine.Debug.Log ("[BALL] shoot power:" + power );
 			release ();
 		}

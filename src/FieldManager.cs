@@ -75,7 +75,7 @@ public class FieldManager : MonoBehaviour {
 				// This test is always true for currentColor at or above zero; the wrap below is
 				// what keeps currentColor + 1 in range.
 				if (currentColor - 1 < colorRange.Length) {
-					material.color	= Color.Lerp(colorRange[currentColor], colorRange[currentColor + 1], t);;
+					material.color	= Color.Lerp(colorRange[currentColor], colorRange[currentColor + 1], t);
 				}
 				// Each step waits about 0.1 s but adds only one frame's deltaTime, so the real
 				// fade time is far longer than timer.

@@ -26,7 +26,7 @@ public class GoalMonitor : MonoBehaviour {
 			GameObject obj			= collider.gameObject;
 			if(obj.GetComponent<BallController>().playerOwner != null) {
 				// A ball held by a goalkeeper inside the goal does not count as a goal.
-				if (obj.GetComponent<BallController>().playerOwner.tag != ("GoalKeeper")) {
+				if (obj.GetComponent<BallController>().playerOwner.tag != "GoalKeeper") {
 					goal(obj);
 				}
 			} else {

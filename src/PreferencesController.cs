@@ -1,4 +1,3 @@
-using PlayerPrefs = UnityEngine.PlayerPrefs;
 using UnityEngine;
 using LitJson;
 
